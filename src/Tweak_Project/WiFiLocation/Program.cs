@@ -11,7 +11,7 @@ namespace WiFiLocation
             if (args.Length == 0)
                 return 1;
 
-            string Guid = null;
+            string guid = null;
 
             string fullKeyName = @"SOFTWARE\Microsoft\Windows NT\CurrentVersion\NetworkList\Profiles";
             try {
@@ -29,17 +29,17 @@ namespace WiFiLocation
                         
                     string profileName = (string)rk2.GetValue("ProfileName");
                     if (args[0] == profileName) {
-                        Guid = keyName;
+                        guid = keyName;
                         break;
                     }
                 }
             } catch (System.Security.SecurityException) {
                 return 4;
             }
-            if (Guid == null)
+            if (guid == null)
                 return 5;
 
-            string dllArgs = "pnidui.dll,NwCategoryWiz " + Guid + " 0";
+            string dllArgs = "pnidui.dll,NwCategoryWiz " + guid + " 0";
             Process.Start("rundll32.exe", dllArgs);
 
             return 0;
